@@ -1,4 +1,7 @@
 using UnityEngine;
+using System;
+using System.IO;
+using System.Text;
 
 public class MicrophoneRecord : MonoBehaviour
 {
@@ -10,6 +13,8 @@ public class MicrophoneRecord : MonoBehaviour
 
     private float recordingTime;
     public int MAX_REC_TIME = 120;
+
+    public GameObject Obj_spisok; // the recordings list (RecPanel_Scr)
 
     public bool Init()
     {
@@ -68,8 +73,42 @@ public class MicrophoneRecord : MonoBehaviour
         SaveClip();
     }
 
+    // Writes the clip as a 16-bit WAV file into the data folder, lists it under the first free N of
+    // SavedSampleName_N / SavedSamplePath_N and has the list rebuilt.
     void SaveClip()
     {
+        int N = 0;
+        while (PlayerPrefs.HasKey("SavedSampleName_" + N.ToString()))
+        {
+            N++;
+        }
+        string path = Path.Combine(Application.persistentDataPath, "Record_" + DateTime.Now.Ticks.ToString() + ".wav");
+
+        float[] samples = new float[clip.samples * clip.channels];
+        clip.GetData(samples, 0);
+        using (BinaryWriter writer = new BinaryWriter(File.Create(path)))
+        {
+            writer.Write(Encoding.ASCII.GetBytes("RIFF"));
+            writer.Write(36 + samples.Length * 2);
+            writer.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
+            writer.Write(16);
+            writer.Write((short)1);
+            writer.Write((short)clip.channels);
+            writer.Write(clip.frequency);
+            writer.Write(clip.frequency * clip.channels * 2);
+            writer.Write((short)(clip.channels * 2));
+            writer.Write((short)16);
+            writer.Write(Encoding.ASCII.GetBytes("data"));
+            writer.Write(samples.Length * 2);
+            foreach (float sample in samples)
+            {
+                writer.Write((short)(Mathf.Clamp(sample, -1f, 1f) * 32767));
+            }
+        }
+
+        PlayerPrefs.SetString("SavedSampleName_" + N.ToString(), "Record " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+        PlayerPrefs.SetString("SavedSamplePath_" + N.ToString(), path);
+        Obj_spisok.GetComponent<RecPanel_Scr>().InitSpisok();
     }
 
     public void StartRecording()

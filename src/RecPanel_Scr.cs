@@ -23,6 +23,7 @@ public class RecPanel_Scr : MonoBehaviour {
 	}
 
 	void Start () {
+		InitSpisok();
 	}
 
 	void DeleteElement(int Num){
