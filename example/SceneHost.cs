@@ -413,6 +413,8 @@ public class SceneHost
 		if (w is UITexture t) s += " texture " + t.mainTexture?.name;
 		UISlider slider = go.GetComponent<UISlider>();
 		if (slider != null) s += " value " + slider.value.ToString("0.##");
+		Camera cam = go.GetComponent<Camera>();
+		if (cam != null) s += " " + cam.rect + " size " + cam.orthographicSize.ToString("0.##");
 		return s;
 	}
 
