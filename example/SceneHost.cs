@@ -327,6 +327,8 @@ public class SceneHost
 		viewport.gameObject.AddComponent<Camera>();
 		viewport.topLeft = Make("ViewTL", root, -320, 180).transform;
 		viewport.bottomRight = Make("ViewBR", root, 320, -180).transform;
+		Obj_draggable.Add(viewport.topLeft.gameObject);
+		Obj_draggable.Add(viewport.bottomRight.gameObject);
 	}
 
 	// A path of names from any object's name down; a number picks a child by its index.
@@ -409,7 +411,7 @@ public class SceneHost
 		string s = path + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + p.x.ToString("0.#") + "," + p.y.ToString("0.#");
 		UIWidget w = go.GetComponent<UIWidget>();
 		if (w != null) s += " alpha " + w.alpha.ToString("0.##");
-		if (w is UILabel l) s += " text \"" + l.text + "\"";
+		if (w is UILabel l) s += " text \"" + l.text + "\" top " + l.gradientTop.r + "," + l.gradientTop.g + "," + l.gradientTop.b;
 		if (w is UITexture t) s += " texture " + t.mainTexture?.name;
 		UISlider slider = go.GetComponent<UISlider>();
 		if (slider != null) s += " value " + slider.value.ToString("0.##");
