@@ -9,7 +9,6 @@ using UnityEngine;
 
 public class SceneHost
 {
-	public readonly string[] Str_snds = { "Kick", "Snare", "HiHat", "Clap", "Tom", "Crash", "Ride", "Perc" };
 	readonly List<GameObject> Obj_draggable = new List<GameObject>();
 	GameObject Obj_pressed;
 	GameObject Obj_selected;
@@ -93,6 +92,7 @@ public class SceneHost
 	void Build()
 	{
 		Texture Tex_off = new Texture("off"), Tex_on = new Texture("on"), Tex_dis = new Texture("disabled");
+		string[] Str_snds = { "Kick", "Snare", "HiHat", "Clap", "Tom", "Crash", "Ride", "Perc" };
 		AudioClip[] Snds = Array.ConvertAll(Str_snds, s => AudioClip.Create(s, 11025, 1, 44100, false, false));
 
 		GameObject cam = Make("Main Camera", null);
@@ -108,7 +108,7 @@ public class SceneHost
 		root.transform.localScale = new Vector3(1 / 360f, 1 / 360f, 1);
 		SeqSystem_Scr sys = root.AddComponent<SeqSystem_Scr>();
 		sys.Snds = Snds;
-		sys.Str_snds = (string[])Str_snds.Clone();
+		sys.Str_snds = Str_snds;
 		sys.Prefab_sounder = Asset(Make("Sounder", null));
 		sys.Prefab_sounder.AddComponent<AudioSource>();
 		sys.Prefab_sounder.AddComponent<SeqSounder_Scr>();
