@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// IIR filter for one channel: a cascade of one-pole sections, one per 6 dB/octave of slope. Low-pass
-/// runs the low sections, high-pass the high ones, band-pass both at the same cutoff.
+/// IIR filter for one channel: a cascade of one-pole sections, one per 6 dB/octave of slope, made with the
+/// bilinear transform. Low-pass runs the low sections, high-pass the high ones, band-pass both around its cutoff.
 /// </summary>
 public class Filter {
 	
@@ -21,7 +21,9 @@ public class Filter {
 	
 	FilterMode V_mode = FilterMode.LowPass;
 	int V_stages = 1;
-	float V_coef = 1f;
+	float V_tan;
+	float V_low_g;
+	float V_high_g;
 	float V_feedback;
 	float V_last;
 	float[] V_low = new float[4];
@@ -29,17 +31,28 @@ public class Filter {
 	
 	public void SetFilterMode (FilterMode mode){
 		V_mode = mode;
+		SetCoefs();
 	}
 	
 	public void SetFilterOrder (FilterOrder order){
 		V_stages = (int)order+1;
+		SetCoefs();
 	}
 	
 	/// <summary>
 	/// Cutoff is normalised to half the sample rate: 1 is the Nyquist frequency.
 	/// </summary>
 	public void SetCutoff (float cutoff){
-		V_coef = 1f-Mathf.Exp(-Mathf.PI*Mathf.Clamp01(cutoff));
+		V_tan = Mathf.Tan(Mathf.PI/2f*Mathf.Clamp01(cutoff));
+		SetCoefs();
+	}
+	
+	// Each section's cutoff is shifted so that the cascade is -3 dB at the cutoff. Band-pass counts its
+	// low and high sections as one cascade, so its centre is -3 dB and it falls away on both sides.
+	void SetCoefs (){
+		float V_shift = Mathf.Sqrt(Mathf.Pow(2f, 1f/(V_mode == FilterMode.BandPass ? 2*V_stages : V_stages))-1f);
+		V_low_g = V_tan/(V_shift+V_tan);
+		V_high_g = V_tan*V_shift/(1f+V_tan*V_shift);
 	}
 	
 	/// <summary>
@@ -52,16 +65,20 @@ public class Filter {
 	public float Process (float sample){
 		sample -= V_feedback*V_last;
 		for (int n = 0; n < V_stages; n++){
-			if (V_mode != FilterMode.HighPass){
-				V_low[n] += V_coef*(sample-V_low[n]);
-				sample = V_low[n];
-			}
-			if (V_mode != FilterMode.LowPass){
-				V_high[n] += V_coef*(sample-V_high[n]);
-				sample -= V_high[n];
-			}
+			if (V_mode != FilterMode.HighPass)
+				sample = Section(ref V_low[n], V_low_g, sample);
+			if (V_mode != FilterMode.LowPass)
+				sample -= Section(ref V_high[n], V_high_g, sample);
 		}
 		V_last = sample;
 		return sample;
+	}
+	
+	// One low-pass section on a trapezoidal integrator; the input less its output is the high-pass.
+	static float Section (ref float state, float g, float sample){
+		float v = g*(sample-state);
+		float low = v+state;
+		state = low+v;
+		return low;
 	}
 }

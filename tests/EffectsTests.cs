@@ -13,6 +13,9 @@ public class EffectsTests
 	// The peak of the second half, once the effect has settled.
 	static float Peak(float[] x) => x.Skip(x.Length / 2).Max(Math.Abs);
 
+	// The amplitude of the second half from its RMS: a sine's sampled peak can fall short of it.
+	static float Amplitude(float[] x) => (float)Math.Sqrt(2 * x.Skip(x.Length / 2).Average(s => s * s));
+
 	static float[] Run(SoundEffect e, float[] left, float[] right = null)
 	{
 		var outL = new float[left.Length];
@@ -40,7 +43,7 @@ public class EffectsTests
 		f.SetFilterOrder(order);
 		f.SetCutoff(cutoff);
 		f.SetResonance(0);
-		return Peak(Sine(freq, 8820).Select(f.Process).ToArray());
+		return Amplitude(Sine(freq, 8820).Select(f.Process).ToArray());
 	}
 
 	[Fact]
@@ -55,6 +58,16 @@ public class EffectsTests
 		Assert.True(centre > 4 * Through(Filter.FilterMode.BandPass, Filter.FilterOrder.Second_12db_oct, 0.1f, 100));
 		Assert.True(centre > 4 * Through(Filter.FilterMode.BandPass, Filter.FilterOrder.Second_12db_oct, 0.1f, 15000));
 		Assert.True(Through(Filter.FilterMode.LowPass, Filter.FilterOrder.Fourth_24db_oct, 0.05f, 10000) < Through(Filter.FilterMode.LowPass, first, 0.05f, 10000) / 10);
+		// Every order is -3 dB at its cutoff, up to Nyquist, and band-pass passes its centre.
+		foreach (Filter.FilterOrder order in Enum.GetValues(typeof(Filter.FilterOrder)))
+			foreach (float cutoff in new[] { 0.05f, 0.4f, 0.9f })
+			{
+				Assert.InRange(Through(Filter.FilterMode.LowPass, order, cutoff, cutoff * Rate / 2), 0.68f, 0.73f);
+				Assert.InRange(Through(Filter.FilterMode.HighPass, order, cutoff, cutoff * Rate / 2), 0.68f, 0.73f);
+				Assert.True(Through(Filter.FilterMode.BandPass, order, cutoff, cutoff * Rate / 2) >= 0.7f);
+			}
+		Assert.True(Through(Filter.FilterMode.HighPass, first, 0.4f, 18000) > 0.95f);
+		Assert.True(Through(Filter.FilterMode.LowPass, first, 0.4f, 18000) < 0.25f);
 	}
 
 	[Fact]
@@ -95,6 +108,10 @@ public class EffectsTests
 		eq.SetBandLevel(0, 0);
 		Assert.InRange(Peak(Run(eq, Sine(100, 8820))), 0, 0.1f);
 		Assert.InRange(Peak(Run(eq, Sine(15000, 8820))), 0.7f, 1.3f);
+
+		eq = new Equalizer(3) { effectEnabled = true };
+		eq.SetBandLevel(1, 0);
+		Assert.True(Amplitude(Run(eq, Sine(8820, 8820))) < 0.35f);
 	}
 
 	[Fact]

@@ -55,10 +55,11 @@ namespace UnityEngine
 			time = 0;
 		}
 
-		// Adds this frame's sound into the stereo buffer and moves on by deltaTime times pitch.
+		// Adds this frame's sound into the stereo buffer and moves on by deltaTime times pitch. It starts at
+		// a whole number of output samples, so the float error in time repeats or skips no sample.
 		internal void Render(float[] buf)
 		{
-			float step = pitch * clip.frequency / AudioSettings.outputSampleRate, pos = time * clip.frequency;
+			float step = pitch * clip.frequency / AudioSettings.outputSampleRate, pos = (float)Math.Round(time * clip.frequency / step) * step;
 			float left = volume * Mathf.Clamp(1 - panStereo, 0, 1), right = volume * Mathf.Clamp(1 + panStereo, 0, 1);
 			for (int i = 0; i < buf.Length; i += 2, pos += step)
 			{

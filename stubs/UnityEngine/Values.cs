@@ -37,6 +37,7 @@ namespace UnityEngine
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 		public static float Log(float f, float p) => (float)System.Math.Log(f, p);
 		public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
+		public static float Tan(float f) => (float)System.Math.Tan(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	}
 
