@@ -71,7 +71,7 @@ public class Distortion : SoundEffect
 				float ambition = 1.1f + 100f * _gain;
 
 				// Sign is kept, 0 maps to 0, and ±1 maps to ±1.
-				return Mathf.Sign (value) * Mathf.Log (1 + Mathf.Abs(value), ambition) / Mathf.Log (2, ambition);
+				return Mathf.Sign (value) * Mathf.Log (1 + ambition * Mathf.Abs(value)) / Mathf.Log (1 + ambition);
 
 			default:
 				// An unknown mode outputs silence.

@@ -28,9 +28,10 @@ public class InputDrag_scr : MonoBehaviour {
 
 	void Update () {
 		if (isActive) {
-			if (Input.GetKeyDown("return") || Input.GetMouseButton(0) || Input.GetMouseButton(1) || Input.GetMouseButton(2) || Input.touchCount != 0) {
-				// On platforms other than the Windows/macOS editor or player, V_step = 30 keeps
-				// the press that opened the field from closing it straight away.
+			if (Input.GetKeyDown("return") || Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1) || Input.GetMouseButtonDown(2) || Input.touchCount != 0) {
+				// A new click ends editing. V_step keeps the press that opened the field from closing
+				// it straight away: 2 frames, and 30 on platforms other than the Windows/macOS editor
+				// or player, where a touch still held counts.
 				if (V_step <= 1) {
 					CloseEditor();
 					SaveRes();
@@ -61,6 +62,7 @@ public class InputDrag_scr : MonoBehaviour {
 
 			gameObject.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
 			
+			V_step = 2;
 			if (Application.platform != RuntimePlatform.WindowsEditor && Application.platform != RuntimePlatform.WindowsPlayer && Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.OSXPlayer) {
 				V_step = 30;
 			}

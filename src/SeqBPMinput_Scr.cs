@@ -19,11 +19,11 @@ public class SeqBPMinput_Scr : MonoBehaviour {
 
 	/// <summary>
 	/// Parses the field, clamps it to V_min..V_max, writes it back to the label and value, then
-	/// pushes it to the sequencer and saves it as "BPM". Non-numeric text or text outside the Int16
-	/// range throws in Convert.ToInt16.
+	/// pushes it to the sequencer and saves it as "BPM". Empty or non-numeric text keeps the last
+	/// tempo.
 	/// </summary>
 	public void SetBPM () {
-		V_BPM = Mathf.Clamp(Convert.ToInt16(this.GetComponent<UIInput>().label.text), V_min, V_max);
+		V_BPM = Mathf.Clamp(int.TryParse(this.GetComponent<UIInput>().label.text, out int V_typed) ? V_typed : V_BPM, V_min, V_max);
 		this.GetComponent<UIInput>().label.text = V_BPM.ToString();
 		this.GetComponent<UIInput>().UpdateLabel();
 		this.GetComponent<UIInput>().label.text = V_BPM.ToString();
@@ -37,7 +37,7 @@ public class SeqBPMinput_Scr : MonoBehaviour {
 	/// it.
 	/// </summary>
 	public void ChangeBPM () {
-		V_BPM = Mathf.Clamp(Convert.ToInt16(this.GetComponent<UIInput>().label.text), V_min, V_max);
+		V_BPM = Mathf.Clamp(int.TryParse(this.GetComponent<UIInput>().label.text, out int V_typed) ? V_typed : V_BPM, V_min, V_max);
 		Obj_root.GetComponent<SeqSystem_Scr>().V_BPM_sv = V_BPM;
 		PlayerPrefs.SetInt("BPM",Obj_root.GetComponent<SeqSystem_Scr>().V_BPM_sv);
 	}

@@ -136,14 +136,14 @@ public class SeqPresetSetter_Scr : MonoBehaviour {
 		PlayerPrefs.SetString(Str_save_name + "_" + Num.ToString(), Name);
 		
 		// The button label is refreshed only when the current preset is renamed. An empty saved
-		// name falls back to the built-in label.
+		// name falls back to the built-in label, or to "Empty" past the built-ins.
 		if (Num == V_cur_preset) {
 			string Str = "_" + Num.ToString();
 			if (PlayerPrefs.HasKey(Str_save_name + Str) && PlayerPrefs.GetString(Str_save_name + Str).Length > 0) {
 				transform.GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetString(Str_save_name + Str);
 			}
 			else {
-				transform.GetChild(0).GetComponent<UILabel>().text = Obj_presets[Num].GetComponent<UILabel>().text;
+				transform.GetChild(0).GetComponent<UILabel>().text = Num < Obj_presets.Length ? Obj_presets[Num].GetComponent<UILabel>().text : Localization.Get("Empty");
 			}
 		}
 	}
@@ -221,7 +221,7 @@ public class SeqPresetSetter_Scr : MonoBehaviour {
 					transform.GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetString(Str_save_name + Str);
 				}
 				else {
-					transform.GetChild(0).GetComponent<UILabel>().text = Obj_presets[Num].GetComponent<UILabel>().text;
+					transform.GetChild(0).GetComponent<UILabel>().text = Num < Obj_presets.Length ? Obj_presets[Num].GetComponent<UILabel>().text : Localization.Get("Empty");
 				}
 				
 				Debug.Log(transform.GetChild(0).GetComponent<UILabel>().text);

@@ -23,9 +23,9 @@ public class SeqSounder_Scr : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (this.GetComponent<AudioSource>().isPlaying && Snd_next != null){
+		if (Snd_next != null){
 			V_fade--;
-			if (V_fade < 0){
+			if (V_fade < 0 || !this.GetComponent<AudioSource>().isPlaying){
 				this.GetComponent<AudioSource>().Stop();
 				this.GetComponent<AudioSource>().clip = Snd_next;
 				this.GetComponent<AudioSource>().volume = V_vol_next;
@@ -34,10 +34,11 @@ public class SeqSounder_Scr : MonoBehaviour {
 				this.GetComponent<AudioSource>().Play();
 				Snd_next = null;
 			}else{
-				// Volume steps down as V_fade/V_fade_max, e.g. 4/5, 3/5 ... 1/5; frame zero is
-				// skipped and the swap happens once V_fade goes below zero.
+				// Volume steps down to V_fade/V_fade_max of where it was, e.g. 4/5, 3/5 ... 1/5; frame
+				// zero is skipped and the swap happens once V_fade goes below zero, or at once when the
+				// old clip has ended.
 				if (V_fade != 0){
-					this.GetComponent<AudioSource>().volume = (float)V_fade/(float)V_fade_max;
+					this.GetComponent<AudioSource>().volume *= (float)V_fade/(float)(V_fade+1);
 				}
 			}
 		}

@@ -372,11 +372,11 @@ public class SeqSystem_Scr : MonoBehaviour {
 		}
 		set{
 			V_filter = value;
-			float x = Mathf.Abs(value.x);
-			float y = Mathf.Abs(value.y);
-			// Intensity y maps to 1..2.2 before doubling and clamping to 0..2, so any y of 0.5 or
-			// more gives the full 2.
-			float Freq = y*1.2f+1.0f;
+			float x = value.x;
+			float y = value.y;
+			// Intensity y maps to -0.1..1.1 before doubling and clamping to 0..2: 0 at the bottom,
+			// 1 at the centre and 2 at the top.
+			float Freq = y*0.6f+0.5f;
 			
 			float Ctr = 0.0f;
 			if (x < -0.5f){
@@ -392,7 +392,7 @@ public class SeqSystem_Scr : MonoBehaviour {
 				Centr = 1.0f;
 			}else{
 				if (Mathf.Abs(x) < 0.7f){
-					Ctr = (Mathf.Abs(x)-0.2f)/0.5f;
+					Centr = 1.0f-(Mathf.Abs(x)-0.2f)/0.5f;
 				}
 			}
 			

@@ -132,6 +132,13 @@ public class EffectsTests
 		Assert.InRange(Peak(Run(d, Sine(100, 8820))), 0.45f, 0.52f);
 		d = new Distortion { effectEnabled = true };
 		Assert.InRange(Peak(Run(d, Sine(100, 8820, 0.1f))), 0.17f, 0.2f);
+		foreach ((float gain, float low, float high) in new[] { (0f, 0.13f, 0.15f), (1f, 0.5f, 0.54f) })
+		{
+			d = new Distortion { effectEnabled = true };
+			d.SetDistortionMode(Distortion.DistortionMode.Logarithmic);
+			d.SetGain(gain);
+			Assert.InRange(Peak(Run(d, Sine(100, 8820, 0.1f))), low, high);
+		}
 	}
 
 	[Fact]
@@ -199,6 +206,13 @@ public class EffectsTests
 		float[] echo = Filtered<SEF_delay>(impulse);
 		Assert.InRange(Array.IndexOf(echo, echo.Skip(2).Max()), 11020, 11030);
 		Assert.InRange(Peak(Filtered<SEF_Equalizer>(Sine(100, 8820))), 0, 0.1f);
+		// The filter pad: x from low (left) through the centre to high, y from silent through 1 to 2.
+		foreach ((Vector2 pad, float low, float mid, float high) in new[] { (new Vector2(-0.8f, 0), 1f, 0f, 0f), (new Vector2(0.45f, 0.5f), 0f, 0.8f, 1.44f), (new Vector2(0, -1), 0f, 0f, 0f) })
+		{
+			host.Seq.V_FX_filter_sv = pad;
+			Vector3 bands = cam.GetComponent<Eqv_Scr>().V_eqv2;
+			Assert.Equal((low, mid, high), ((float)Math.Round(bands.x, 3), (float)Math.Round(bands.y, 3), (float)Math.Round(bands.z, 3)));
+		}
 		Engine.Reset();
 		System.IO.Directory.Delete(data, true);
 	}

@@ -89,6 +89,26 @@ public class PresetTests : SceneTest
 		Host.Type("\b\b\b\b\b\b\b\b\b\b\b");
 		Host.Key("return");
 		Assert.Equal("Empty", PlayerPrefs.GetString("PresetName_4"));
+
+		PresetButton().LoadPreset(3);
+		PresetButton().SavePreset(3, "(4) ");
+		Assert.Equal("Empty", Text("PresetButton/Label"));
+		Engine.Reset();
+		Start();
+		Assert.Equal("Empty", Text("PresetButton/Label"));
+	}
+
+	[Fact]
+	public void RenameField_OnADesktopTheHeldPressThatOpensItLeavesItOpenTillTheNextClick()
+	{
+		Application.platform = RuntimePlatform.WindowsPlayer;
+		Choose(3);
+		Host.Press("SpisokPanel/0/3/Rename/Field");
+		Host.Wait(0.3f);
+		Host.Release();
+		Host.Type("my beat");
+		Host.Tap("PlayButton");
+		Assert.Equal("My Beat", PlayerPrefs.GetString("PresetName_3"));
 	}
 
 	[Fact]

@@ -58,6 +58,19 @@ public class SequencerTests : SceneTest
 	}
 
 	[Fact]
+	public void FullStep_TheSoundQueuedBehindAClipThatEndsFirstStillPlays()
+	{
+		Seq.Snds[0] = AudioClip.Create("Short", 1323, 1, 44100, false, false);
+		for (int p = 0; p < 16; p++)
+		{
+			Seq.V_snds[p] = p < 8 ? p : 1;
+			Seq.B_step[p, 0] = true;
+		}
+		Host.Tap("PlayButton");
+		Assert.Equal(16, Count(Printed(() => Host.Wait(1.5f)), "^sound Sounder"));
+	}
+
+	[Fact]
 	public void TapPad_SoundsItLightsItAndWhilePlayingWritesTheStep()
 	{
 		string[] lines = Printed(() => Host.Press("Pads/4"));
@@ -145,8 +158,7 @@ public class SequencerTests : SceneTest
 			Assert.Equal(bpm, Seq.V_BPM_sv);
 			Assert.Equal(bpm, PlayerPrefs.GetInt("BPM"));
 		}
-		Assert.Equal("abc", Get<UILabel>("DopField/Label").text);
-		Assert.Contains("FormatException", Out.ToString());
+		Assert.Equal("40", Get<UILabel>("DopField/Label").text);
 		int step = Seq.V_step_sv;
 		Host.Wait(1.6f);
 		Assert.Equal(step + 1, Seq.V_step_sv);

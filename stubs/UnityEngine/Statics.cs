@@ -18,16 +18,19 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition;
 		public static bool mouseHeld;
+		static bool wasHeld;
 		public static string inputString = "";
 		public static readonly HashSet<string> keysDown = new HashSet<string>();
 		public static bool simulateMouseWithTouches;
 		public static int touchCount => 0;
 		public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
+		public static bool GetMouseButtonDown(int button) => button == 0 && mouseHeld && !wasHeld;
 		public static bool GetKeyDown(string name) => keysDown.Contains(name);
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key.ToString().ToLowerInvariant());
 
 		internal static void EndFrame()
 		{
+			wasHeld = mouseHeld;
 			keysDown.Clear();
 			inputString = "";
 		}
@@ -49,7 +52,7 @@ namespace UnityEngine
 		public static Action<int> onLoadLevel;
 		static string data;
 
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
 		public static string persistentDataPath
 		{

@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static float Pow(float f, float p) => (float)System.Math.Pow(f, p);
 		public static float Exp(float power) => (float)System.Math.Exp(power);
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
-		public static float Log(float f, float p) => (float)System.Math.Log(f, p);
+		public static float Log(float f) => (float)System.Math.Log(f);
 		public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
 		public static float Tan(float f) => (float)System.Math.Tan(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
