@@ -32,7 +32,7 @@ public class SeqSpisokElement_Scr : MonoBehaviour {
 	
 	void PlaySnd() {
 		if (V_num >= 0) {
-			Obj_root.GetComponent<SeqSystem_Scr>().PlaySnd2(V_num);
+			Obj_root.GetComponent<SeqSystem_Scr>().PlaySndNum(V_num);
 		}
 	}
 }

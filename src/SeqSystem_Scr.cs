@@ -35,7 +35,7 @@ public class SeqSystem_Scr : MonoBehaviour {
 	GameObject[] Obj_snds = new GameObject[1];
 	
 	[HideInInspector]
-	public int[] V_snds = new int[16];
+	public int[] V_snds = new int[Max_X];
 	
 	[HideInInspector]
 	public bool[,] B_step = new bool[Max_X, Max_Y];
@@ -121,8 +121,8 @@ public class SeqSystem_Scr : MonoBehaviour {
 		// Default per-step volume and pitch are 1 and pan 0 unless a saved grid was loaded before
 		// Awake.
 		if (!isLoaded){
-			for (int ij = 0; ij < 16; ij++){
-				for (int ij2 = 0; ij2 < 16; ij2++){
+			for (int ij = 0; ij < Max_X; ij++){
+				for (int ij2 = 0; ij2 < Max_Y; ij2++){
 					V_step_vol[ij, ij2] = 1.0f;
 					V_step_pitch[ij, ij2] = 1.0f;
 					V_step_pan[ij, ij2] = 0.0f;
@@ -148,7 +148,7 @@ public class SeqSystem_Scr : MonoBehaviour {
 					V_step = 0;
 				}
 				
-				for (int i = 0; i < 16; i++){
+				for (int i = 0; i < Max_X; i++){
 					if (B_step[i,V_step]){
 						PlaySound(i, V_step);
 					}
@@ -160,9 +160,9 @@ public class SeqSystem_Scr : MonoBehaviour {
 	
 	public int GetMaxIn (bool isPositions = true){
 		if (isPositions){
-			return 16;
+			return Max_Y;
 		}else{
-			return 16;
+			return Max_X;
 		}
 	}
 	
@@ -310,7 +310,7 @@ public class SeqSystem_Scr : MonoBehaviour {
 	}
 	
 	public void PadClear (int Num){
-		for (int i = 0; i < 16; i++){
+		for (int i = 0; i < Max_Y; i++){
 			B_step[Num, i] = false;
 		}
 	}
@@ -327,7 +327,7 @@ public class SeqSystem_Scr : MonoBehaviour {
 		PlaySound(V_num, -1);
 	}
 	
-	public void PlaySnd2 (int V_num){
+	public void PlaySndNum (int V_num){
 		if (V_num >= 0){
 			
 			Obj_snds[V_cur_snd].GetComponent<SeqSounder_Scr>().ScrPlay(Snds[V_num], 1.0f, 1.0f, 0.0f);
@@ -378,31 +378,31 @@ public class SeqSystem_Scr : MonoBehaviour {
 			// 1 at the centre and 2 at the top.
 			float Freq = y*0.6f+0.5f;
 			
-			float Ctr = 0.0f;
+			float Low = 0.0f;
 			if (x < -0.5f){
-				Ctr = 1.0f;
+				Low = 1.0f;
 			}else{
 				if (x < 0.0f){
-					Ctr = -x/0.5f;
+					Low = -x/0.5f;
 				}
 			}
 			
-			float Centr = 0.0f;
+			float Mid = 0.0f;
 			if (Mathf.Abs(x) < 0.2f){
-				Centr = 1.0f;
+				Mid = 1.0f;
 			}else{
 				if (Mathf.Abs(x) < 0.7f){
-					Centr = 1.0f-(Mathf.Abs(x)-0.2f)/0.5f;
+					Mid = 1.0f-(Mathf.Abs(x)-0.2f)/0.5f;
 				}
 			}
 			
 			
-			float Lefr = 0.0f;
+			float High = 0.0f;
 			if (x > 0.5f){
-				Lefr = 1.0f;
+				High = 1.0f;
 			}else{
 				if (x > 0.0f){
-					Lefr = x/0.5f;
+					High = x/0.5f;
 				}
 			}
 			
@@ -418,7 +418,7 @@ public class SeqSystem_Scr : MonoBehaviour {
 			}
 			
 			// The three factors scale the low, centre and high bands of the equaliser.
-			GameObject.Find("Main Camera").GetComponent<Eqv_Scr>().V_eqv2 = new Vector3(Freq*Ctr, Freq*Centr, Freq*Lefr);
+			GameObject.Find("Main Camera").GetComponent<Eqv_Scr>().V_eqv2 = new Vector3(Freq*Low, Freq*Mid, Freq*High);
 		}
 	}
 	
