@@ -59,7 +59,7 @@ public class Equalizer : SoundEffect
 				else
 				{
 					band_filter[band][channel].SetFilterMode(Filter.FilterMode.BandPass);
-					band_filter[band][channel].SetFilterOrder((Filter.FilterOrder)(N_BANDS == 3 ? 1 : 1));
+					band_filter[band][channel].SetFilterOrder((Filter.FilterOrder)1);
 				}
 
 				// no peaks should be there

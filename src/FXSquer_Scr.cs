@@ -51,18 +51,18 @@ public class FXSquer_Scr : MonoBehaviour {
 				if (V_type == 0){
 					// Divides by half the parent size, so the parent edges map to ±1. For example,
 					// width 400 and x 100 give 0.5.
-					Vector2 Pos_base = new Vector2((float)transform.localPosition.x * 2.0f / (float)transform.parent.GetComponent<UIWidget>().width,
-					                               (float)transform.localPosition.y * 2.0f / (float)transform.parent.GetComponent<UIWidget>().height);
+					Vector2 Pos_base = new Vector2(transform.localPosition.x * 2.0f / transform.parent.GetComponent<UIWidget>().width,
+					                               transform.localPosition.y * 2.0f / transform.parent.GetComponent<UIWidget>().height);
 					Obj_root.GetComponent<SeqSystem_Scr>().V_FX_reverb_sv = Pos_base;
 				}
 				else if (V_type == 1){
-					Vector2 Pos_base = new Vector2(transform.localPosition.x * 2.0f / (float)transform.parent.GetComponent<UIWidget>().width,
-					                               transform.localPosition.y * 2.0f / (float)transform.parent.GetComponent<UIWidget>().height);
+					Vector2 Pos_base = new Vector2(transform.localPosition.x * 2.0f / transform.parent.GetComponent<UIWidget>().width,
+					                               transform.localPosition.y * 2.0f / transform.parent.GetComponent<UIWidget>().height);
 					Obj_root.GetComponent<SeqSystem_Scr>().V_FX_delay_sv = Pos_base;
 				}
 				else if (V_type == 2){
-					Vector2 Pos_base = new Vector2(transform.localPosition.x * 2.0f / (float)transform.parent.GetComponent<UIWidget>().width,
-					                               transform.localPosition.y * 2.0f / (float)transform.parent.GetComponent<UIWidget>().height);
+					Vector2 Pos_base = new Vector2(transform.localPosition.x * 2.0f / transform.parent.GetComponent<UIWidget>().width,
+					                               transform.localPosition.y * 2.0f / transform.parent.GetComponent<UIWidget>().height);
 					Obj_root.GetComponent<SeqSystem_Scr>().V_FX_filter_sv = Pos_base;
 				}
 

@@ -65,15 +65,7 @@ public class RecElement_Scr : MonoBehaviour {
 
 	IEnumerator LoadAudioFile(string path) {
 		AudioClip new_clip=null;
-		bool isLoaded=false;
-		bool isLoadedNeed=true;
-		string type=string.Empty;
 
-		int i= path.Length - 3;
-		while (i < path.Length) {
-			type+=path[i];
-			i++;
-		}
 		// Three URL prefixes are tried in turn; if all fail nothing plays.
 		WWW www = new WWW ("file: //" + path);
 		yield return www;
@@ -96,7 +88,6 @@ public class RecElement_Scr : MonoBehaviour {
 			new_clip=www.GetAudioClip(false,true,AudioType.WAV);
 			if (new_clip.length==0){
 				new_clip=www.GetAudioClip(false,false,AudioType.WAV);
-				isLoaded=true;
 			}
 
 			// Plays only once the load reports full progress.

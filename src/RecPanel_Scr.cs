@@ -35,12 +35,8 @@ public class RecPanel_Scr : MonoBehaviour {
 				PlayerPrefs.DeleteKey("SavedSampleName_"+i.ToString());
 				break;
 			}else{
-				string V_SampleName;
-				string V_SamplePath;
-				V_SampleName=PlayerPrefs.GetString("SavedSampleName_"+(i+1).ToString());
-				PlayerPrefs.SetString("SavedSampleName_"+i.ToString(),V_SampleName);
-				V_SamplePath=PlayerPrefs.GetString("SavedSamplePath_"+(i+1).ToString());
-				PlayerPrefs.SetString("SavedSamplePath_"+i.ToString(),V_SamplePath);
+				PlayerPrefs.SetString("SavedSampleName_"+i.ToString(),PlayerPrefs.GetString("SavedSampleName_"+(i+1).ToString()));
+				PlayerPrefs.SetString("SavedSamplePath_"+i.ToString(),PlayerPrefs.GetString("SavedSamplePath_"+(i+1).ToString()));
 			}
 		}
 		int V_cnt=0;
@@ -91,7 +87,6 @@ public class RecPanel_Scr : MonoBehaviour {
 		}
 
 		int Count=0;
-		Count=0;
 		// Counts consecutive names from index 0; a gap ends the list.
 		while (PlayerPrefs.HasKey("SavedSampleName_"+Count.ToString())==true){
 			Count++;
@@ -110,7 +105,7 @@ public class RecPanel_Scr : MonoBehaviour {
 				Obj_elements[i]=obj;
 			}
 			// E.g. 12 rows of 60 in a 400 panel: 15 + 720 - 400 = 335.
-			V_max_slide=15f+(float)Obj_elements[0].GetComponent<UIWidget>().height*(float)Count-GetComponent<UIPanel>().height;
+			V_max_slide=15f+Obj_elements[0].GetComponent<UIWidget>().height*Count-GetComponent<UIPanel>().height;
 			if (V_max_slide<=0){V_max_slide=0;}
 		}
 		Anchor.transform.localPosition=new Vector3(0,0,0);

@@ -38,7 +38,7 @@ public class SeqSounder_Scr : MonoBehaviour {
 				// zero is skipped and the swap happens once V_fade goes below zero, or at once when the
 				// old clip has ended.
 				if (V_fade != 0){
-					this.GetComponent<AudioSource>().volume *= (float)V_fade/(float)(V_fade+1);
+					this.GetComponent<AudioSource>().volume *= (float)V_fade/(V_fade+1);
 				}
 			}
 		}

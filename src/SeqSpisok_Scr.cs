@@ -110,7 +110,7 @@ public class SeqSpisok_Scr : MonoBehaviour {
 			
 			// Scroll range is total row height plus margin minus panel height, e.g. 10 rows of 40
 			// in a 300 panel gives 5+400-300 = 105; a list that fits gives 0.
-			V_max_slide = 5 + (float)Obj_elements[0].GetComponent<UIWidget>().height*(float)Its - this.GetComponent<UIPanel>().height;
+			V_max_slide = 5 + Obj_elements[0].GetComponent<UIWidget>().height*Its - this.GetComponent<UIPanel>().height;
 			if (V_max_slide <= 0){
 				V_max_slide = 0;
 			}
